@@ -231,7 +231,7 @@ public class AdVedioCallBack :MonoBehaviour
             Debug.Log("++++++++++b="+k);
             string str ="You need to watch  more videos to unlock"+" all map"+".";
             string index = (10 - i).ToString() + " ";
-            string msg = str.Insert(str.LastIndexOf('m'), index);
+            string msg = str.Insert(str.IndexOf('m'), index);
             Adunion4Unity.Instance.Toast(msg);
                 PlayerPrefs.SetString("UnlockAll", k);
                 Adunion4Unity.Instance.ShowVideoIcon(PlayerPrefs.GetString("UnlockAll"), "14", 70, 100,291,166, true);

@@ -35,6 +35,7 @@ public class Adunion4Unity
     #region 方法
     public Adunion4Unity()
     {
+        Init();
     }
 
     AndroidJavaObject mActivity;
