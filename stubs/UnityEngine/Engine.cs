@@ -13,6 +13,13 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
+
+        /// <summary>Calls the method, with the value if it takes one; its exceptions pass as they are.</summary>
+        internal static object Invoke(MethodInfo method, object target, object value)
+        {
+            object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
+            return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+        }
     }
 
     public class Transform : Component
@@ -64,7 +71,7 @@ namespace UnityEngine
             T component = new T();
             Attach(component);
             MethodInfo awake = typeof(T).GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (awake != null) awake.Invoke(component, BindingFlags.DoNotWrapExceptions, null, null, null);
+            if (awake != null) Component.Invoke(awake, component, null);
             return component;
         }
 
@@ -83,9 +90,7 @@ namespace UnityEngine
             foreach (Component component in components)
             {
                 MethodInfo method = component.GetType().GetMethod(methodName);
-                if (method == null) continue;
-                object[] args = method.GetParameters().Length == 0 ? null : new object[] { value };
-                method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
+                if (method != null) Component.Invoke(method, component, value);
             }
         }
     }
@@ -99,8 +104,7 @@ namespace UnityEngine
         public void StartCoroutine(string methodName, object value = null)
         {
             MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
-            FrameLoop.Run((IEnumerator)method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null));
+            FrameLoop.Run((IEnumerator)Invoke(method, this, value));
         }
     }
 
