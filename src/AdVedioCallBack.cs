@@ -27,8 +27,9 @@ public class AdVedioCallBack :MonoBehaviour
     {
         get
         {
+            // The live component is the one the bridge's Init adds; its Awake sets mInstance.
             if (mInstance == null)
-                mInstance = new AdVedioCallBack();
+                _ = Adunion4Unity.Instance;
 
             return mInstance;
         }
