@@ -6,7 +6,7 @@ using UnityEngine;
 public class Adunion4Unity
 {
     #region  字段
-    readonly string AdndroidAdPackageName = "com.oldsdkcallnov.UnityCallOldNov";
+    readonly string AndroidAdClassName = "com.oldsdkcallnov.UnityCallOldNov";
     readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     readonly string AndroidPayClassName = "paycom.paynovold.PayCallOldNov";
 
@@ -48,7 +48,7 @@ public class Adunion4Unity
     {
         if (mAndroidAdClass == null)
         {
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName); 
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName); 
 
         }
 
