@@ -249,8 +249,7 @@ public class Adunion4Unity
         System.DateTime defTime = new System.DateTime(1970, 1, 1);
         // Seconds since 1970-01-01 measured from local time, not UTC, so the value shifts with the
         // device time zone.
-        long nowTime = (long)(System.DateTime.Now - defTime).TotalSeconds;
-        return nowTime;
+        return (long)(System.DateTime.Now - defTime).TotalSeconds;
     }
     /// <summary>
     /// 直接调用提示框
